@@ -109,8 +109,9 @@ public static class Program
 		})));
 
 		GameObject target = items.ItemTargetPanel.FirstOrDefault(panel => panel.activeSelf);
+		Sprite image = items.ItemImagePanel.GetComponent<Image>().sprite;
 		Console.WriteLine(!items.ItemPanel.activeSelf ? "Item panel: closed" :
-			"Item panel: open, showing " + (target == null ? "nothing" : target.name) +
+			"Item panel: open, image " + (image == null ? "blank" : image.name) + ", showing " + (target == null ? "nothing" : target.name) +
 			(items.TextBox.activeSelf ? ", caption \"" + items.Text.GetComponent<Text>().text + "\"" : ""));
 
 		var ads = scene.gameManager.nativeAd.Where(view => view.activeSelf).Select(view => view.name)

@@ -220,6 +220,7 @@ public class ItemManager : MonoBehaviour
     {
         ItemPanel.SetActive(true);
         itemBackPanel.SetActive(true);
+        ItemImagePanel.GetComponent<Image>().sprite = getSprite(targetStr);
 
         // GameManager's flag is cleared while the ad is hidden, and the local flag remembers that
         // closeItemPanel must restore it.

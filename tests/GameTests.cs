@@ -110,12 +110,14 @@ public class GameTests
 		items.pushItemBtn01();
 		Assert.True(items.ItemPanel.activeSelf && items.itemBackPanel.activeSelf && items.TextBox.activeSelf);
 		Assert.Equal(new[] { "Item_Coin00_00" }, items.ItemTargetPanel.Where(p => p.activeSelf).Select(p => p.name));
+		Assert.Equal(Slot(1).sprite, items.ItemImagePanel.GetComponent<Image>().sprite);
 		Assert.Equal("Coin", items.Text.GetComponent<Text>().text);
 		Assert.Equal("", items.getSelectItemName());
 
 		items.pushItemBtn01();
 		Assert.False(items.ItemPanel.activeSelf || items.itemBackPanel.activeSelf || items.TextBox.activeSelf);
 		Assert.DoesNotContain(items.ItemTargetPanel, p => p.activeSelf);
+		Assert.Null(items.ItemImagePanel.GetComponent<Image>().sprite);
 		Assert.Equal("", items.getSelectItemName());
 		items.pushItemBtn01();
 		Assert.Equal("Item_Coin00_00", items.getSelectItemName());
