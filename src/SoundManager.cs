@@ -108,24 +108,24 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	//付箋音
-	float hoge;
+	float volumeBeforeFusen;
 	/// <summary>
 	/// Plays at 40% of the current volume with a floor of 0.1. For example, 0.5 becomes 0.2, and
 	/// 0.2 gives 0.08, which is raised to 0.1. Call backVolume before the next PlayFusen, or the
 	/// lowered volume is stored as the one to restore.
 	/// </summary>
 	public void PlayFusen () {
-		hoge = audioSource.volume;
+		volumeBeforeFusen = audioSource.volume;
 		audioSource.clip = Fusen;
-		float cfu = audioSource.volume * 0.4f;
-		if (cfu < 0.1f) {
-			cfu = 0.1f;
+		float fusenVolume = audioSource.volume * 0.4f;
+		if (fusenVolume < 0.1f) {
+			fusenVolume = 0.1f;
 		}
-		audioSource.volume = cfu;
+		audioSource.volume = fusenVolume;
 		audioSource.Play ();
 	}
 	public void backVolume () {
-		audioSource.volume = hoge;
+		audioSource.volume = volumeBeforeFusen;
 	}
 
 
