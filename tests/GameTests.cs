@@ -1,6 +1,6 @@
-// One test a job of ../shared/jobs.md, then the rules that the jobs rest on. The scripts run on the
-// stand-in engine in the game scene that the start builds, with its frame loop. The engine's state is
-// static, so the tests run one at a time and each sets what it reads.
+// One test for each thing that the game does, then the rules that those rest on. The scripts run on
+// the stand-in engine in the game scene that the start builds, with its frame loop. The engine's state
+// is static, so the tests run one at a time and each sets what it reads.
 using System;
 using System.IO;
 using System.Linq;
@@ -57,7 +57,7 @@ public class GameTests
 		return File.ReadAllText(PlayerPrefs.FilePath);
 	}
 
-	// Job 1, and a restart packs saved items to the front.
+	// A restart packs saved items to the front.
 	[Fact]
 	public void StartRestoresSavedItemsPackedToTheFront()
 	{
@@ -67,7 +67,6 @@ public class GameTests
 		Assert.Equal("item0=Item_Balloon_00\nitem1=Item_Dice_00\n", SavedFile());
 	}
 
-	// Job 2
 	[Fact]
 	public void PickingUpFillsTheFirstEmptySlotDimmedAndSavesIt()
 	{
@@ -93,7 +92,6 @@ public class GameTests
 		Assert.DoesNotContain(GameScene.Items[5], SavedFile());
 	}
 
-	// Jobs 3 and 7
 	[Fact]
 	public void TappingASlotSelectsItThenOpensThePanelThenClosesIt()
 	{
@@ -149,7 +147,6 @@ public class GameTests
 		Assert.Equal("風船だ。", items.Text.GetComponent<Text>().text);
 	}
 
-	// Job 4
 	[Fact]
 	public void TheCloseButtonClosesThePanelWithTheMoveSound()
 	{
@@ -166,7 +163,7 @@ public class GameTests
 		Assert.Equal("", items.getSelectItemName());
 	}
 
-	// Job 5: off Japanese systems the native view makes way.
+	// Off Japanese systems the native view makes way.
 	[Fact]
 	public void TheNativeAdMakesWayForTheItemPanel()
 	{
@@ -180,7 +177,7 @@ public class GameTests
 		Assert.Equal(new[] { true, false, false, false }, scene.gameManager.nativeAd.Select(ad => ad.activeSelf));
 	}
 
-	// Job 5: on Japanese systems the Adfurikun ad makes way, and only the ads hidden come back.
+	// On Japanese systems the Adfurikun ad makes way, and only the ads hidden come back.
 	[Fact]
 	public void OnlyTheAdfurikunAdsThePanelHidComeBack()
 	{
@@ -200,7 +197,6 @@ public class GameTests
 		Assert.False(scene.gameManager.getNowAdfuri00());
 	}
 
-	// Job 6
 	[Fact]
 	public void UsingUpAnItemEmptiesItsSlotForTheNextPickUp()
 	{
@@ -231,7 +227,6 @@ public class GameTests
 		Assert.Equal("", items.getSelectItemName());
 	}
 
-	// Job 8
 	[Fact]
 	public void FlagsAreStoredAsOneOrZero()
 	{
@@ -245,7 +240,6 @@ public class GameTests
 		Assert.False(items.getBoolCheck1("Flag_Door"));
 	}
 
-	// Job 9
 	[Fact]
 	public void ZoomChecksMatchOnlyTheirItem()
 	{
@@ -256,7 +250,6 @@ public class GameTests
 		Assert.False(MysteryManager.Instance.isZoom_Machine_00_Shine("Item_DoorKey_00"));
 	}
 
-	// Job 10
 	[Fact]
 	public void VolumesAreReadAtStartAndAMovedSliderIsSaved()
 	{
@@ -272,7 +265,6 @@ public class GameTests
 		Assert.Equal(0.8f, scene.soundManager.audioSource.volume);
 	}
 
-	// Job 11
 	[Fact]
 	public void SoundEffectsShareOneSource()
 	{
@@ -301,7 +293,6 @@ public class GameTests
 		Assert.Equal(0.2f, scene.soundManager.audioSource.volume);
 	}
 
-	// Job 12
 	[Fact]
 	public void TitleBackFadesForOnePointSixSecondsThenLoadsTheTitle()
 	{
@@ -314,7 +305,6 @@ public class GameTests
 		Assert.Equal("TitleScene", SceneManager.loadedScene);
 	}
 
-	// Job 13
 	[Fact]
 	public void BonusSavesItsFlagThenFadesHalfASecondToTheGameScene()
 	{
@@ -328,7 +318,6 @@ public class GameTests
 		Assert.Equal("GameScene", SceneManager.loadedScene);
 	}
 
-	// Job 14
 	[Fact]
 	public void OtherAppsOpenOnPhonesOnly()
 	{
@@ -344,7 +333,6 @@ public class GameTests
 		Assert.Null(Application.openedURL);
 	}
 
-	// Job 15
 	[Fact]
 	public void ReviewOpensTheSavedStoreUrlOfThePlatform()
 	{
